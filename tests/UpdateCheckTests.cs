@@ -1,6 +1,7 @@
 namespace melvonia.record.tests
 {
     using System.Collections.Generic;
+    using System.Configuration;
     using System.Diagnostics;
     using System.IO;
     using System.Net;
@@ -18,9 +19,9 @@ namespace melvonia.record.tests
         {
             File.Delete("UpdateFile.zip");
             var listener = new HttpListener();
-            listener.Prefixes.Add("http://localhost:18080/");
+            listener.Prefixes.Add(ConfigurationManager.AppSettings["UpdateUrl"]);
             listener.Start();
-            var serving = Task.Run(async () =>
+            _ = Task.Run(async () =>
             {
                 while (listener.IsListening)
                 {
