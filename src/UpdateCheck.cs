@@ -37,7 +37,7 @@ namespace melvonia.record
 					string version = (await client.DownloadStringTaskAsync(new Uri(UpdateUrl, "verno.txt"))).Trim();
 
 					// 本机程序版本
-					if (GetCurrentVersion().CompareTo(version) >= 0)
+					if (new Version(GetCurrentVersion()).CompareTo(new Version(version)) >= 0)
                     {
                         return false;
                     }

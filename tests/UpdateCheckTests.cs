@@ -50,19 +50,22 @@ namespace melvonia.record.tests
             }
         }
 
-        [Fact]
-        public async Task NewerVersionIsDownloaded()
+        // Versions compare by number: 01.00.00.01 is newer than 1.0.0.0, though it sorts lower as text.
+        [Theory]
+        [InlineData("9.9.9.9")]
+        [InlineData("01.00.00.01")]
+        public async Task NewerVersionIsDownloaded(string version)
         {
             var zip = new byte[] { 0x50, 0x4b, 5, 6, 0, 0, 1, 2 };
             var asked = new List<string>();
             var files = new Dictionary<string, byte[]>
             {
-                ["verno.txt"] = Encoding.ASCII.GetBytes("9.9.9.9\r\n"),
-                ["update_9.9.9.9.zip"] = zip
+                ["verno.txt"] = Encoding.ASCII.GetBytes(version + "\r\n"),
+                ["update_" + version + ".zip"] = zip
             };
 
             Assert.True(await CheckAgainst(files, asked));
-            Assert.Equal(new[] { "verno.txt", "update_9.9.9.9.zip" }, asked);
+            Assert.Equal(new[] { "verno.txt", "update_" + version + ".zip" }, asked);
             Assert.Equal(zip, File.ReadAllBytes("UpdateFile.zip"));
         }
 
