@@ -5,7 +5,7 @@ namespace melvonia.record
 
 	public class IPChannel
 	{
-        private const string IPPattern = @"(\d{1,3}\.){3}\d{1,3}";
+        private const string IPPattern = @"^((25[0-5]|2[0-4]\d|[01]?\d?\d)\.){3}(25[0-5]|2[0-4]\d|[01]?\d?\d)$";
 
         public Guid ID { get; }
 
